@@ -1,6 +1,6 @@
 /// <summary>
-/// Base class for a timed action. BeginPlay schedules Play after the delay set through SetDely and
-/// also calls Play at once. Finish runs the finish callback only once, and Release clears the
+/// Base class for a timed action. BeginPlay schedules Play once, after the delay set through SetDely.
+/// Finish runs the finish callback only once, and Release clears the
 /// callback, the timer and the delay only once. Subclasses override Play, Stop, Finish and Release;
 /// the m_finish and m_release flags stop Finish and Release from repeating until Play clears them.
 /// </summary>
@@ -19,7 +19,6 @@ public class Act
     public void BeginPlay()
     {
         vp_Timer.In(m_delayTime, new vp_Timer.Callback(Play), m_timer);
-        Play();
     }
 
     public virtual void Play()

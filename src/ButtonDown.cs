@@ -16,7 +16,7 @@ public class ButtonDown : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 			isButtonUp = false;
 		}
 		if (null != onButtonDown)
-			onButtonDown();
+			onButtonDown.Invoke();
 	}
 
 	bool isButtonUp = true;

@@ -28,14 +28,14 @@ public class ButtonPress : MonoBehaviour, IPointerDownHandler,IPointerUpHandler,
 	{
 		isPress = true;
 		if (null != m_ExitEvent)
-			m_ExitEvent();
+			m_ExitEvent.Invoke();
 	}
 
 	public void OnPointerUp(PointerEventData evenData)
 	{
 		isPress = false;
 		if (null != m_ExitEvent)
-			m_ExitEvent();
+			m_ExitEvent.Invoke();
 	}
 
 	public void OnPointerExit(PointerEventData evenData)
@@ -50,7 +50,7 @@ public class ButtonPress : MonoBehaviour, IPointerDownHandler,IPointerUpHandler,
 			return;
 
 		if (null != m_voidEvent)
-			m_voidEvent();
+			m_voidEvent.Invoke();
 	}
 
 

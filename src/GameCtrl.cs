@@ -365,6 +365,7 @@ public class GameCtrl : Singleton<GameCtrl>
     public void ShowUIBG(bool show, EUIAnimationState state, Vector3 maTongPos)
     {
         uiBG.gameObject.SetActive(show);
+        uiAnimation.animationState = state;
         // 马桶
         maTong.transform.position = maTongPos;
     }

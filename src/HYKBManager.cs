@@ -25,12 +25,12 @@ using UnityEngine.Video;
 public class HYKBManager : Singleton<HYKBManager>
 {
     //渠道URL
-    private string activityKeyUrl = "https://huodong.4399.com/hykb/admincdkey/codesapi.php";
+    public string activityKeyUrl = "https://huodong.4399.com/hykb/admincdkey/codesapi.php";
 
     /// <summary>
     /// CheckUpdate posts the version query here; the JSON reply is parsed into CheckUpdateData.
     /// </summary>
-    private string checkUpdateUrl = "https://huodong3.3839.com/hykb/gave/api/ApiGameActionV2.php";
+    public string checkUpdateUrl = "https://huodong3.3839.com/hykb/gave/api/ApiGameActionV2.php";
     /// <summary>
     /// Set to white when the intro clip reaches its end, just before the main scene is released.
     /// </summary>

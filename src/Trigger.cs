@@ -10,13 +10,6 @@ using UnityEngine.Events;
 using System;
 using System.Collections.Generic;
 
-[Serializable]
-public class BoolEvent : UnityEvent<bool> { }
-[Serializable]
-public class VoidEvent : UnityEvent { }
-[Serializable]
-public class TransformEvent : UnityEvent<Transform> { }
-
 public abstract class TriggerBase : MonoBehaviour
 {
 
@@ -104,8 +97,8 @@ public abstract class TriggerBase : MonoBehaviour
 
         if (m_transformEvent != null)
         {
-            // The Transform event always receives null as its argument.
-            m_transformEvent.Invoke(null);
+            // The Transform event receives this trigger's transform.
+            m_transformEvent.Invoke(transform);
         }
     }
 

@@ -1,0 +1,9 @@
+/// <summary>
+/// 视频广告播放结果
+/// </summary>
+public enum YMADState
+{
+    Success,
+    Failed,
+    Close
+}
