@@ -70,7 +70,7 @@ public class GameObjectPool
         if (null == gameObject)
             return;
 
-        if (m_GameObjectList.Count > Size)
+        if (m_GameObjectList.Count >= Size)
         {
             GameObject.Destroy(gameObject);
             return;

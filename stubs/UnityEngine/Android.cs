@@ -22,6 +22,8 @@ namespace UnityEngine
             Record("new", args);
         }
 
+        AndroidJavaObject(string className, bool result) { this.className = className; }
+
         protected string Record(string method, object[] args)
         {
             string call = className + "." + method + "(" + string.Join(", ", args.Select(a => a is AndroidJavaObject j ? j.className : a?.ToString() ?? "null")) + ")";
@@ -32,7 +34,7 @@ namespace UnityEngine
 
         static T Result<T>(string method)
         {
-            return typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject(method) : default(T);
+            return typeof(AndroidJavaObject).IsAssignableFrom(typeof(T)) ? (T)(object)new AndroidJavaObject(method, true) : default(T);
         }
 
         public void Call(string methodName, params object[] args) { Record(methodName, args); }

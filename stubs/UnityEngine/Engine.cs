@@ -197,9 +197,9 @@ namespace UnityEngine
             Time.time = (float)now;
             Time.frameCount++;
 
+            var actions = later; later = new List<Action>();
             foreach (MonoBehaviour b in Live()) if (!b.started) { b.started = true; Send(b, "Start"); }
 
-            var actions = later; later = new List<Action>();
             foreach (Action a in actions) Guard(a);
             foreach (MonoBehaviour b in behaviours.ToList())
             {
