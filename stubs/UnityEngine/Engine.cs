@@ -32,7 +32,7 @@ namespace UnityEngine
             foreach (GameObject go in objects) { go.destroyed = true; foreach (Component c in go.components) c.destroyed = true; }
             objects.Clear(); roots.Clear(); behaviours.Clear(); routines.Clear(); destroys.Clear(); later.Clear();
             pendingAwake = null; prefabDepth = 0; now = 0; quit = false; pendingScene = null; pendingAsync = null;
-            scenes.Clear(); Resources.Clear(); Physics2D.contacts.Clear(); Input.Clear();
+            scenes.Clear(); Resources.Clear(); Physics2D.contacts.Clear(); Input.EndFrame();
         }
 
         internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(o => !o.destroyed).ToList(); }
@@ -198,7 +198,7 @@ namespace UnityEngine
             Time.frameCount++;
 
             var actions = later; later = new List<Action>();
-            foreach (MonoBehaviour b in Live()) if (!b.started) { b.started = true; Send(b, "Start"); }
+            Starts();
 
             foreach (Action a in actions) Guard(a);
             foreach (MonoBehaviour b in behaviours.ToList())
@@ -233,6 +233,12 @@ namespace UnityEngine
                 LoadNow(op.sceneName); op.isDone = true;
             }
             if (pendingScene != null) { string s = pendingScene; pendingScene = null; LoadNow(s); }
+        }
+
+        /// <summary>Start for each live behaviour that has not started, as at the top of a frame.</summary>
+        internal static void Starts()
+        {
+            foreach (MonoBehaviour b in Live()) if (!b.started) { b.started = true; Send(b, "Start"); }
         }
 
         static bool Live(MonoBehaviour b) { return !b.destroyed && b.enabled && b.awoken && b.gameObject.activeInHierarchy; }

@@ -63,6 +63,7 @@ namespace UnityEngine
             if (w.Length == 0) return;
             Console.WriteLine("> " + line.Trim());
             string arg = w.Length > 1 ? w[1] : null;
+            Engine.Starts(); // input reaches objects in the frame after they were made, once they have started
             switch (w[0])
             {
                 case "wait": RunFor(float.Parse(arg, System.Globalization.CultureInfo.InvariantCulture)); return;

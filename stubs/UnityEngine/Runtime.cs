@@ -72,12 +72,11 @@ namespace UnityEngine
 
     public static class Input
     {
-        static HashSet<KeyCode> next = new HashSet<KeyCode>(), now = new HashSet<KeyCode>();
-        public static bool GetKeyDown(KeyCode key) { return now.Contains(key); }
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         /// <summary>The key counts as pressed in the next frame.</summary>
-        internal static void Press(KeyCode key) { next.Add(key); }
-        internal static void EndFrame() { now = next; next = new HashSet<KeyCode>(); }
-        internal static void Clear() { next.Clear(); now.Clear(); }
+        internal static void Press(KeyCode key) { down.Add(key); }
+        internal static void EndFrame() { down.Clear(); }
     }
 
     /// <summary>Values kept in one file under Application.persistentDataPath, lasting from run to run.</summary>
