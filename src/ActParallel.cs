@@ -22,6 +22,8 @@ public class ActParallel : ActList
 
         //父类播放完成才启动
         base.Play();
+        //重新播放时重新记录完成的子节点
+        m_finishChildAct.Clear();
 
         //启动所有节点
         for (int i = 0; i < m_childAct.Count; i++)

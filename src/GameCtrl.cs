@@ -389,6 +389,8 @@ public class GameCtrl : Singleton<GameCtrl>
     /// <param name="result"></param>
     public void GameOver(bool result)
     {
+        // 结束计时: 通关动画期间时间不再流逝, 评级按通关时间
+        gameState = EGameState.Menu;
         gameResult = result;
         if (gameResult)
         {

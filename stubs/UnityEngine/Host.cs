@@ -52,7 +52,7 @@ namespace UnityEngine
         public static void Run(TextReader input)
         {
             string line;
-            while (!Engine.quit && (line = input.ReadLine()) != null) Command(line);
+            while (!Engine.quit && (line = input.ReadLine()) != null) Engine.Guard(() => Command(line));
             Application.Quit();
         }
 
