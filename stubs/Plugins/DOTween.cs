@@ -11,7 +11,7 @@ namespace DG.Tweening
 {
     public delegate void TweenCallback();
 
-    public enum Ease { Linear, InQuad, OutQuad, InOutQuad }
+    public enum Ease { Linear }
 
     public class Tweener
     {
@@ -20,7 +20,6 @@ namespace DG.Tweening
         readonly float duration;
         float elapsed;
         bool playing, killed, autoKill = true;
-        Ease ease = Ease.Linear;
         TweenCallback onComplete;
 
         internal Tweener(Transform target, Vector3 end, float duration)
@@ -34,7 +33,7 @@ namespace DG.Tweening
 
         public Tweener SetAutoKill(bool autoKillOnCompletion) { autoKill = autoKillOnCompletion; return this; }
         public Tweener OnComplete(TweenCallback action) { onComplete = action; return this; }
-        public Tweener SetEase(Ease ease) { this.ease = ease; return this; }
+        public Tweener SetEase(Ease ease) { return this; }
         public bool IsPlaying() { return playing; }
 
         // Jumps to the end and calls back, if still playing.
@@ -66,23 +65,12 @@ namespace DG.Tweening
             if (!target) { playing = false; killed = true; return false; }
             elapsed += dt;
             float t = elapsed < duration - 0.0001f ? elapsed / duration : 1f; // float sums fall just short
-            target.localPosition = Vector3.Lerp(start, end, Eased(t));
+            target.localPosition = Vector3.Lerp(start, end, t);
             if (t < 1f) return true;
             playing = false;
             killed = autoKill;
             if (onComplete != null) onComplete();
             return playing;
-        }
-
-        float Eased(float t)
-        {
-            switch (ease)
-            {
-                case Ease.InQuad: return t * t;
-                case Ease.OutQuad: return t * (2f - t);
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                default: return t;
-            }
         }
 
         class Runner : MonoBehaviour

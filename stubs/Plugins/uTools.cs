@@ -9,7 +9,7 @@ using UnityEngine.UI;
 
 namespace uTools
 {
-    public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad }
+    public enum EaseType { linear }
     public enum LoopStyle { Once, Loop, PingPong }
     public enum PlayDirection { Reverse = -1, Forward = 1 }
 
@@ -43,22 +43,11 @@ namespace uTools
             if (ended) factor = direction > 0 ? 1f : 0f;
             if (ended && loopStyle == LoopStyle.Loop) factor = 1f - factor;
             else if (ended && loopStyle == LoopStyle.PingPong) direction = -direction;
-            Sample(Ease(factor));
+            Sample(factor);
             if (ended && loopStyle == LoopStyle.Once)
             {
                 enabled = false;
                 onFinished.Invoke();
-            }
-        }
-
-        float Ease(float t)
-        {
-            switch (easeType)
-            {
-                case EaseType.easeInQuad: return t * t;
-                case EaseType.easeOutQuad: return t * (2f - t);
-                case EaseType.easeInOutQuad: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;
-                default: return t;
             }
         }
 
