@@ -9,6 +9,7 @@ public class RateUsPanel : BasePanelUI
     public override void BtnEvent()
     {
         base.BtnEvent();
+        rateButton.onClick.AddListener(delegate {
 
         if ((Singleton<Main>.Instance.channelType != EChannelType.WIN && Singleton<Main>.Instance.channelType != EChannelType.GooglePlay))
 
@@ -22,6 +23,7 @@ public class RateUsPanel : BasePanelUI
             Singleton<Main>.Instance.OpenCurGameOnMarket(false);
 
         }
+        });
     }
 
     public override void Show()

@@ -216,13 +216,14 @@ public class GameFlowTests
     [Fact]
     public void Job22_HykbGate_JudgePanelStaysBlocksGame_OkOpensStoreAppAndQuits()
     {
-        string o = Run("wait 5;screen;click StartButton;click KBJudgeOK;screen", channel: "HYKB");
+        string o = Run("wait 5;screen;send HYKBManager HideUIRoot;click StartButton;click KBJudgeOK;screen", channel: "HYKB");
         Assert.StartsWith("Scene Launch", o);
         Assert.Contains("[AppCheck] checkIsInstall : OtherError", o);
         string s = Outs(o, "screen")[0];
         Assert.Contains("Scene Main", Outs(o, "wait 5")[0]);
         Assert.Contains("KBJudgeOK [button]", s);
         Assert.Contains("KBJudgeTip \"该游戏仅授权好游快爆APP独家发布", s);
+        Assert.Contains("unknown command: send", Outs(o, "send HYKBManager HideUIRoot")[0]);
         Assert.Contains("blocked by KBCanvas: StartButton", Outs(o, "click StartButton")[0]);
         string ok = Outs(o, "click KBJudgeOK")[0];
         Assert.Contains("Android com.selvilin.toilet.success.App.OpenOnHYKB(", ok);

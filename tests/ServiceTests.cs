@@ -104,8 +104,11 @@ public class ServiceTests : IDisposable
     public void Job11_RateUsPanel_OpensStoreAppOrStorePage(EChannelType ch, string expected)
     {
         MainOn(ch);
-        Make<RateUsPanel>();
-        Assert.Contains(expected, Out(() => Host.Step()));
+        var p = Make<RateUsPanel>(x => x.rateButton = new GameObject("Rate").AddComponent<Button>());
+        string started = Out(() => Host.Step());
+        Assert.DoesNotContain("OpenURL", started);
+        Assert.DoesNotContain("OpenOnHYKB", started);
+        Assert.Contains(expected, Out(p.rateButton.onClick.Invoke));
     }
 
     [Theory]

@@ -74,7 +74,6 @@ namespace UnityEngine
                 case "press": Pointer(arg, true); break;
                 case "release": Pointer(arg, false); break;
                 case "tap": Target(arg)?.SendMessage("OnMouseDown"); break;
-                case "send": Target(arg)?.SendMessage(w[2].Split(' ')[0], w[2].Contains(' ') ? w[2].Substring(w[2].IndexOf(' ') + 1) : null); break;
                 default: Console.WriteLine("unknown command: " + w[0]); return;
             }
             Step();
