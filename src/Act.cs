@@ -18,6 +18,11 @@ public class Act
 
     public void BeginPlay()
     {
+        // Stop and Release drop the handle; a new one keeps this play cancellable.
+        if (null == m_timer)
+        {
+            m_timer = new vp_Timer.Handle();
+        }
         vp_Timer.In(m_delayTime, new vp_Timer.Callback(Play), m_timer);
     }
 

@@ -24,6 +24,7 @@ public class ActParallel : ActList
         base.Play();
         //重新播放时重新记录完成的子节点
         m_finishChildAct.Clear();
+        m_playing = true;
 
         //启动所有节点
         for (int i = 0; i < m_childAct.Count; i++)
@@ -34,7 +35,11 @@ public class ActParallel : ActList
             }
         }
 
-        m_playing = true;
+        //没有子节点时立即结束
+        if (IsAllFinish())
+        {
+            Finish();
+        }
     }
 
     //执行停止方法

@@ -19,11 +19,11 @@ public class ActSerial : ActList
 
         m_curIndex = 0;
 
-        //播放下一个Act
-        PlayNextAct();
-
         base.Play();
         m_playing = true;
+
+        //播放下一个Act
+        PlayNextAct();
     }
     ///立即停止执行
     /// <summary>

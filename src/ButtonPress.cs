@@ -41,6 +41,8 @@ public class ButtonPress : MonoBehaviour, IPointerDownHandler,IPointerUpHandler,
 	public void OnPointerExit(PointerEventData evenData)
 	{
 		isPress = false;
+		if (null != m_ExitEvent)
+			m_ExitEvent.Invoke();
 	}
 
 

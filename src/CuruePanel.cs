@@ -69,7 +69,7 @@ using UnityEngine.UI;
             GameObject itemGo = Instantiate(itemObj) as GameObject;
             itemGo.SetActive(true);
             itemGo.transform.localScale = Vector3.one;
-            itemGo.transform.SetParent(grid.transform);
+            itemGo.transform.SetParent(grid.transform, false);
 
             CurueItem item = itemGo.GetComponent<CurueItem>();
 

@@ -216,8 +216,16 @@ public class HYKBManager : Singleton<HYKBManager>
         Debug.Log(request.downloadHandler.text);
         // The code is compared as a string. "100" runs the success callback and then shows the
         // tip; any other code shows only the tip. An unknown code maps to an empty tip.
-        var kd = JsonUtility.FromJson<ActivityKeyData>(request.downloadHandler.text);
-        if (kd.code.Equals("100"))
+        var kd = new ActivityKeyData();
+        try
+        {
+            kd = JsonUtility.FromJson<ActivityKeyData>(request.downloadHandler.text) ?? kd;
+        }
+        catch (ArgumentException)
+        {
+            // Not JSON, such as an error page: no code, so the tip of an unknown code.
+        }
+        if ("100".Equals(kd.code))
         {
             if (null != useActivityKeySuccessCallBack) useActivityKeySuccessCallBack();
             Singleton<UIManager>.Instance.GetPanel<MessageTipUI>("MessageTipUI")
@@ -253,7 +261,15 @@ public class HYKBManager : Singleton<HYKBManager>
         Debug.Log(request.responseCode);
         Debug.Log(request.downloadHandler.text);
 
-        var cud = JsonUtility.FromJson<CheckUpdateData>(request.downloadHandler.text);
+        CheckUpdateData cud = null;
+        try
+        {
+            cud = JsonUtility.FromJson<CheckUpdateData>(request.downloadHandler.text);
+        }
+        catch (ArgumentException)
+        {
+            // Not JSON, such as an error page: a failed parse, as a missing object.
+        }
         // A missing object or a missing result hides the UI, so a failed check does not block
         // play.
         if (cud != null)

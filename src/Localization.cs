@@ -107,8 +107,8 @@ public class Localization : Singleton<Localization>
     /// <returns>返回的字符串</returns>
     public string GetFormatString(string key, params object[] p)
     {
-        // A missing key sets key to null, and string.Format then throws ArgumentNullException.
+        // A missing key sets key to null, and the result is then null, as GetString's.
         curLanguageDic.TryGetValue(key, out key);
-        return string.Format(key, p);
+        return null == key ? null : string.Format(key, p);
     }
 }

@@ -27,6 +27,7 @@ public class MessageBoxUI : BasePanelUI
         OKCallBack = _okCallBack;
         CancelCallBack = _cancelCallBack;
         contentText.text = content;
+        cancelButton.gameObject.SetActive(true);
 
         if (!string.IsNullOrEmpty(ok))
         {

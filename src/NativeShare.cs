@@ -1,8 +1,9 @@
 /*
- * Shares text through Android's share chooser. Awake captures a screenshot under ScreenshotName;
- * on mobile Unity writes a relative screenshot name under persistentDataPath, which matches
- * ScreenShotPath. Share builds an ACTION_SEND intent of type text/plain carrying shareText as
- * EXTRA_TEXT and starts it from the current Unity activity.
+ * Shares text and a picture through Android's share chooser. Awake captures a screenshot under
+ * ScreenshotName; on mobile Unity writes a relative screenshot name under persistentDataPath, which
+ * matches ScreenShotPath. Share builds an ACTION_SEND intent of type image/png carrying the picture
+ * at imagePath as EXTRA_STREAM and shareText as EXTRA_TEXT, and starts it from the current Unity
+ * activity.
  */
 using UnityEngine;
 
@@ -34,9 +35,11 @@ public class NativeShare : Singleton<NativeShare>
         var intentClass = new AndroidJavaClass("android.content.Intent");
         var intentObject = new AndroidJavaObject("android.content.Intent");
         intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
-        new AndroidJavaClass("android.net.Uri");
+        var uriClass = new AndroidJavaClass("android.net.Uri");
+        var uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + imagePath);
+        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 
-        intentObject.Call<AndroidJavaObject>("setType", "text/plain");
+        intentObject.Call<AndroidJavaObject>("setType", "image/png");
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText);
 
         var unityClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer");

@@ -182,6 +182,23 @@ public class FrameworkTests
     }
 
     [Fact]
+    public void Job16_StopCancelsEachPendingPlay_EmptySerialFinishesEachTime()
+    {
+        var a = new Probe(0.5f);
+        for (int i = 0; i < 2; i++) { a.BeginPlay(); a.Stop(); }
+        var serial = new ActSerial();
+        int done = 0;
+        serial.SetFinishCallBack(x => done++);
+        serial.BeginPlay();
+        Host.RunFor(1);
+        serial.BeginPlay();
+        Host.RunFor(0.1f);
+        Assert.Empty(a.plays);
+        Assert.Equal(2, done);
+        Assert.False(serial.m_playing);
+    }
+
+    [Fact]
     public void Job16_UIActs_TweenColorPositionScaleThenFinish()
     {
         Image img = null;
@@ -423,11 +440,13 @@ public class FrameworkTests
             var panel = Add<CuruePanel>("Curve");
             panel.itemObj = item.gameObject; panel.times = 10;
             grid = (panel.grid = Add<GridLayoutGroup>("Grid")).transform;
+            grid.localScale = new Vector3(2, 2, 1);
         });
         Host.Step();
         float[] Bars() => grid.Cast<Transform>().Select(t => t.GetComponent<CurueItem>().barImage.rectTransform.sizeDelta.y).ToArray();
         Assert.Equal(100, grid.childCount);
         Assert.Equal("100", grid.GetChild(99).GetComponent<CurueItem>().indexText.text);
+        Assert.Equal(Vector3.one, grid.GetChild(0).localScale);
         Assert.All(Bars().Select((h, i) => h - 10 * i), d => Assert.InRange(d, 10, 90));
         Host.Command("key U");
         Assert.All(Bars().Select((h, i) => h - 10 * i), d => Assert.InRange(d, 0, 10));

@@ -189,7 +189,7 @@ public class GameFlowTests
     [Fact]
     public void Job13_TestKeys_OneAndTwoButtonDialogsWithCallbacks_ToastHides()
     {
-        string o = Run(Menu + "key O;screen;click OKButton;key T;screen;click CancelButton;screen;key B;screen;wait 1.1;screen");
+        string o = Run(Menu + "key O;screen;click OKButton;key O;key T;screen;click CancelButton;screen;key B;screen;wait 1.1;screen");
         string[] s = Outs(o, "screen");
         Assert.Contains("Content \"内容\"", s[0]);
         Assert.Contains("OKButton [button] \"好的\"", s[0]);

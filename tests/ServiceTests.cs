@@ -3,7 +3,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
 using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -196,6 +199,7 @@ public class ServiceTests : IDisposable
             Assert.Equal("x\ny", l.GetString("a"));
             Assert.Null(l.GetString("missing"));
             Assert.Equal("1+2", l.GetFormatString("f", 1, 2));
+            Assert.Null(l.GetFormatString("missing", 1));
             l.SetLanguage("Klingon");
             Assert.Equal("x\ny", l.GetString("a"));
         });
@@ -246,6 +250,24 @@ public class ServiceTests : IDisposable
         m.Init();
         Assert.False(m.uiRoot.activeSelf);
         Assert.False(m.videoPlayer.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void Job23_ReplyNotJson_HidesGate()
+    {
+        var m = Gate();
+        var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        int port = ((IPEndPoint)free.LocalEndpoint).Port;
+        free.Stop();
+        using var page = new HttpListener();
+        page.Prefixes.Add(m.checkUpdateUrl = "http://127.0.0.1:" + port + "/");
+        page.Start();
+        Task.Run(() => { var c = page.GetContext(); c.Response.OutputStream.Write("<html>502</html>"u8); c.Response.Close(); });
+        Application.platform = RuntimePlatform.WindowsEditor;
+        m.Init();
+        Host.Step(3);
+        Assert.False(m.uiRoot.activeSelf);
     }
 
     [Fact]
@@ -424,7 +446,8 @@ public class ServiceTests : IDisposable
         Assert.True(File.Exists("新年祝福.png"));
         Assert.Equal(Application.persistentDataPath + "/新年祝福.png", s.ScreenShotPath());
         s.ShareScreenshotWithText("hi");
-        Assert.Matches(@"Intent\.ACTION_SEND\(\)\|android\.content\.Intent\.setAction.*setType\(text/plain\).*EXTRA_TEXT.*putExtra\(.*, hi\)"
+        Assert.Matches(@"Intent\.ACTION_SEND\(\)\|android\.content\.Intent\.setAction.*android\.net\.Uri\.parse\(file://" + Regex.Escape(s.ScreenShotPath())
+            + @"\).*EXTRA_STREAM.*putExtra\(.*, parse\).*setType\(image/png\).*EXTRA_TEXT.*putExtra\(.*, hi\)"
             + @".*createChooser\(android\.content\.Intent, \)\|currentActivity\.startActivity\(createChooser\)", string.Join("|", Calls));
         Make<Main>(m => m.identifier = Id).AndroidNativeShare("t");
         Assert.Contains("com.x.App.Share(t)", Calls);

@@ -252,12 +252,17 @@ namespace UnityEngine
         public void SetParent(Transform p, bool worldPositionStays)
         {
             if (p == parentRaw) return;
-            Vector3 world = position;
+            Vector3 world = position, scale = lossyScale;
             bool wasActive = gameObject.activeInHierarchy;
             if (parentRaw != null) parentRaw.children.Remove(this); else Engine.RemoveRoot(this);
             parentRaw = p;
             if (p != null) p.children.Add(this); else Engine.AddRoot(this);
-            if (worldPositionStays) position = world;
+            if (worldPositionStays)
+            {
+                position = world;
+                Vector3 s = p == null ? Vector3.one : p.lossyScale;
+                localScale = new Vector3(s.x == 0 ? 0 : scale.x / s.x, s.y == 0 ? 0 : scale.y / s.y, s.z == 0 ? 0 : scale.z / s.z);
+            }
             if (wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject);
         }
 

@@ -165,7 +165,9 @@ namespace UnityEngine
         public static object FromJson(string json, Type type)
         {
             if (string.IsNullOrWhiteSpace(json)) return null;
-            return JsonSerializer.Deserialize(json, type, options);
+            // As the engine: text that is not JSON throws ArgumentException.
+            try { return JsonSerializer.Deserialize(json, type, options); }
+            catch (JsonException e) { throw new ArgumentException("JSON parse error: " + e.Message, e); }
         }
     }
 
