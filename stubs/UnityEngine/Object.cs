@@ -242,10 +242,11 @@ namespace UnityEngine
             set
             {
                 if (parentRaw == null) { localPosition = value; return; }
-                Vector3 s = parentRaw.lossyScale, d = value - parentRaw.position;
-                localPosition = new Vector3(s.x == 0 ? 0 : d.x / s.x, s.y == 0 ? 0 : d.y / s.y, s.z == 0 ? 0 : d.z / s.z);
+                localPosition = Unscale(value - parentRaw.position, parentRaw.lossyScale);
             }
         }
+        // v divided by s per axis; an axis scaled to zero gives zero.
+        static Vector3 Unscale(Vector3 v, Vector3 s) { return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z); }
         public Quaternion rotation { get { return localRotation; } set { localRotation = value; } }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -260,8 +261,7 @@ namespace UnityEngine
             if (worldPositionStays)
             {
                 position = world;
-                Vector3 s = p == null ? Vector3.one : p.lossyScale;
-                localScale = new Vector3(s.x == 0 ? 0 : scale.x / s.x, s.y == 0 ? 0 : scale.y / s.y, s.z == 0 ? 0 : scale.z / s.z);
+                localScale = Unscale(scale, p == null ? Vector3.one : p.lossyScale);
             }
             if (wasActive != gameObject.activeInHierarchy) Engine.ActiveChanged(gameObject);
         }
