@@ -12,22 +12,19 @@ public class Singleton<T> : MonoBehaviour where T : class, new()
     {
         get
         {
-            if (Singleton<T>.mInstance == null)
+            if (mInstance == null)
             {
-                Singleton<T>.mInstance = (global::UnityEngine.Object.FindObjectOfType(typeof(T)) as T); ;
-                if (Singleton<T>.mInstance == null)
+                mInstance = FindObjectOfType(typeof(T)) as T;
+                if (mInstance == null)
                 {
-                    Singleton<T>.mInstance = new GameObject("Singleton of " + typeof(T).ToString(), new System.Type[]
-                    {
-                        typeof(T)
-                    }).GetComponent<T>();
+                    mInstance = new GameObject("Singleton of " + typeof(T).ToString(), typeof(T)).GetComponent<T>();
                 }
             }
-            return Singleton<T>.mInstance;
+            return mInstance;
         }
         set
         {
-            Singleton<T>.mInstance = value;
+            mInstance = value;
         }
     }
 }
