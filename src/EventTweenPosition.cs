@@ -18,7 +18,7 @@ public class EventTweenPosition : MonoBehaviour
     /// <summary>
     /// Null until that leg is first played; after that the same tweener is reused.
     /// </summary>
-    Tweener tweener1; Tweener tweener2;
+    Tweener forwardTweener; Tweener backwardTweener;
     public Vector3 starPos; public Vector3 endPos;
     public float forwardTime; public float backwardTime;
     public bool loop; public bool playOnStart;
@@ -36,72 +36,72 @@ public class EventTweenPosition : MonoBehaviour
     {
         // The first call only builds the tweener, and DOTween's default autoplay starts it; later
         // calls rewind it and play it again.
-        if (tweener1 == null)
+        if (forwardTweener == null)
         {
-            tweener1 = GetTweener1();
+            forwardTweener = GetForwardTweener();
         }
         else
         {
-            if (tweener2 != null && tweener2.IsPlaying())
+            if (backwardTweener != null && backwardTweener.IsPlaying())
             {
                 // Completing the backward leg snaps the object to starPos, so the forward leg does
                 // not fight a tween that is still running.
-                tweener2.Complete();
+                backwardTweener.Complete();
             }
-            tweener1.Restart();
+            forwardTweener.Restart();
         }
     }
 
     public void PlayForward()
     {
-        if (tweener1 == null)
+        if (forwardTweener == null)
         {
-            tweener1 = GetTweener1();
+            forwardTweener = GetForwardTweener();
         }
         else
         {
-            if (tweener2 != null && tweener2.IsPlaying())
+            if (backwardTweener != null && backwardTweener.IsPlaying())
             {
-                tweener2.Complete();
+                backwardTweener.Complete();
             }
-            tweener1.Restart();
+            forwardTweener.Restart();
         }
     }
 
     public void PlayBackward()
     {
-        if (tweener2 == null)
+        if (backwardTweener == null)
         {
-            tweener2 = GetTweener2();
+            backwardTweener = GetBackwardTweener();
         }
         else
         {
-            if (tweener1 != null && tweener1.IsPlaying())
+            if (forwardTweener != null && forwardTweener.IsPlaying())
             {
-                tweener1.Complete();
+                forwardTweener.Complete();
             }
-            tweener2.Restart();
+            backwardTweener.Restart();
         }
     }
 
-    Tweener GetTweener1()
+    Tweener GetForwardTweener()
     {
         // Auto-kill is turned off so the tweener survives completion and Restart can reuse it.
         Tweener t = targetObject.transform.DOLocalMove(endPos, forwardTime).SetAutoKill(false);
         if (haveCallBack)
         {
-            t = t.OnComplete(OnTweener1Complete);
+            t = t.OnComplete(OnForwardTweenerComplete);
         }
         return t.SetEase(forwardEase);
     }
 
-    Tweener GetTweener2()
+    Tweener GetBackwardTweener()
     {
         Tweener t = targetObject.transform.DOLocalMove(starPos, backwardTime).SetAutoKill(false);
         if (haveCallBack)
         {
 
-            t = t.OnComplete(OnTweener2Complete);
+            t = t.OnComplete(OnBackwardTweenerComplete);
         }
         return t.SetEase(backwardEase);
     }
@@ -110,22 +110,22 @@ public class EventTweenPosition : MonoBehaviour
     /// Registered only when haveCallBack was set at build time; it chains the backward leg directly
     /// after the forward one.
     /// </summary>
-    void OnTweener1Complete()
+    void OnForwardTweenerComplete()
     {
-        if (tweener2 == null)
+        if (backwardTweener == null)
         {
-            tweener2 = GetTweener2();
+            backwardTweener = GetBackwardTweener();
         }
         else
         {
-            tweener2.Restart();
+            backwardTweener.Restart();
         }
-        Debug.Log("OnTweener1Complete");
+        Debug.Log("OnForwardTweenerComplete");
     }
 
-    void OnTweener2Complete()
+    void OnBackwardTweenerComplete()
     {
-        Debug.Log("OnTweener2Complete");
+        Debug.Log("OnBackwardTweenerComplete");
         // With loop on, the cycle repeats: endPos, starPos, endPos and so on until loop is
         // cleared.
         if (loop)

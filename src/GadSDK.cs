@@ -223,8 +223,8 @@ public class GadSDK : Singleton<GadSDK> {
                         break;
                 }
             }
-        } catch (Exception exception1) {
-            Debug.Log(exception1.Message);
+        } catch (Exception ex) {
+            Debug.Log(ex.Message);
         }
     }
 }

@@ -71,11 +71,11 @@ public class LevelPanel : BasePanelUI
     private void UpdateLevelItems()
     {
 
-        int count1 = GameCtrl.Instance.LevelDatas.Count;
-        int count2 = levelItems.Count;
-        for (int i = 0; i != count1; ++i)
+        int levelCount = GameCtrl.Instance.LevelDatas.Count;
+        int itemCount = levelItems.Count;
+        for (int i = 0; i != levelCount; ++i)
         {
-            if (i >= count2)
+            if (i >= itemCount)
             {
                 levelItems.Add(CreateLevelItem());
             }

@@ -24,8 +24,8 @@ public class UnityAdsSDK : Singleton<UnityAdsSDK>
     /// </summary>
     public ShowResult ShowResult;
 
-    private string placements1 = "rewardedVideo";
-    private string placements2 = "video";
+    private string rewardedVideoPlacement = "rewardedVideo";
+    private string videoPlacement = "video";
 
     void Start()
     {
@@ -58,14 +58,14 @@ public class UnityAdsSDK : Singleton<UnityAdsSDK>
         // Placements are tried in a fixed order: rewardedVideo, then video, then the default
         // placement. If none is ready the method returns without showing anything, and the
         // callback is never called, so check AdsIsReady first.
-        if (Advertisement.IsReady(placements1))
+        if (Advertisement.IsReady(rewardedVideoPlacement))
         {
-            Advertisement.Show(placements1, options);
+            Advertisement.Show(rewardedVideoPlacement, options);
             return;
         }
-        else if (Advertisement.IsReady(placements2))
+        else if (Advertisement.IsReady(videoPlacement))
         {
-            Advertisement.Show(placements2, options);
+            Advertisement.Show(videoPlacement, options);
             return;
         }
         else if (Advertisement.IsReady())
@@ -81,7 +81,7 @@ public class UnityAdsSDK : Singleton<UnityAdsSDK>
     /// <returns>true 允许播放  false 不允许使用</returns>
     public bool AdsIsReady()
     {
-       return Advertisement.IsReady() || Advertisement.IsReady(placements1) || Advertisement.IsReady(placements2);
+       return Advertisement.IsReady() || Advertisement.IsReady(rewardedVideoPlacement) || Advertisement.IsReady(videoPlacement);
     }
 
 }
