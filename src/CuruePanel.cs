@@ -66,7 +66,7 @@ using UnityEngine.UI;
         if(itemObj.active)
             itemObj.SetActive(false);
 
-            GameObject itemGo = Instantiate(itemObj) as GameObject;
+            GameObject itemGo = Instantiate(itemObj);
             itemGo.SetActive(true);
             itemGo.transform.localScale = Vector3.one;
             itemGo.transform.SetParent(grid.transform, false);

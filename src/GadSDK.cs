@@ -123,7 +123,7 @@ public class GadSDK : Singleton<GadSDK> {
 
     public void GDT2Unity(string param) {
         Debug.Log(" --------- GDT2Unity  param: " + param);
-        string[] state = param.Split(new char[] { '#' });
+        string[] state = param.Split('#');
         try {
             if (state != null && state.Length > 1) {
                 string adType = state[0];

@@ -87,7 +87,7 @@ public class LevelPanel : BasePanelUI
 
     private LevelItem CreateLevelItem()
     {
-        GameObject go = Instantiate(levelItemPrefab) as GameObject;
+        GameObject go = Instantiate(levelItemPrefab);
         go.transform.parent = gridTsf;
         go.transform.localScale = Vector3.one;
         go.SetActive(true);

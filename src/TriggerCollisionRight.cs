@@ -17,7 +17,7 @@ public class TriggerCollisionRight : TriggerBase
     private void OnTriggerEnter2D(Collider2D collider2d)
     {
         Debug.LogError("collider2d " + collider2d.gameObject.name);
-        if (collider2d.gameObject.name == targetName && collider2d.gameObject.transform.position.x > base.gameObject.transform.position.x)
+        if (collider2d.gameObject.name == targetName && collider2d.gameObject.transform.position.x > transform.position.x)
         {
             OnTrigger();
         }
