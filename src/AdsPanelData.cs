@@ -14,6 +14,6 @@ public class AdsPanelData
         gameType = _gameType;
         appID = _appID;
         url = _url;
-        imagePath = "UI/Art/AdsImage/" + _imagePath;
+        imagePath = UConst.TipDataImagePath + _imagePath;
     }
 }

@@ -228,12 +228,12 @@ public class HYKBManager : Singleton<HYKBManager>
         if ("100".Equals(kd.code))
         {
             if (null != useActivityKeySuccessCallBack) useActivityKeySuccessCallBack();
-            Singleton<UIManager>.Instance.GetPanel<MessageTipUI>("MessageTipUI")
+            Singleton<UIManager>.Instance.GetPanel<MessageTipUI>(UConst.MessageTipUI_PrefabName)
                 .ShowTip(Singleton<HYKBManager>.Instance.GetKeyCodeTip(kd.code), 2);
         }
         else
         {
-            Singleton<UIManager>.Instance.GetPanel<MessageTipUI>("MessageTipUI")
+            Singleton<UIManager>.Instance.GetPanel<MessageTipUI>(UConst.MessageTipUI_PrefabName)
                 .ShowTip(Singleton<HYKBManager>.Instance.GetKeyCodeTip(kd.code), 2);
         }
     }

@@ -60,9 +60,9 @@ public class Main: Singleton<Main>
     /// </summary>
     private void SetEnterGameNumber()
     {
-        enterGameNumber = PlayerPrefs.GetInt("EnterGameNumber_u", 0);
+        enterGameNumber = PlayerPrefs.GetInt(UConst.EnterGameNumber, 0);
         enterGameNumber++;
-        PlayerPrefs.SetInt("EnterGameNumber_u", enterGameNumber);
+        PlayerPrefs.SetInt(UConst.EnterGameNumber, enterGameNumber);
     }
 
     //创建Hkey游戏结构

@@ -55,7 +55,7 @@ public class Test : MonoBehaviour
         {
             text = "好好学习天天向上，金币 + " + Random.Range(1, 10000).ToString();
         }
-        Singleton<UIManager>.Instance.GetPanel<MessageTipUI>("MessageTipUI").ShowTip(text, 1f);
+        Singleton<UIManager>.Instance.GetPanel<MessageTipUI>(UConst.MessageTipUI_PrefabName).ShowTip(text, 1f);
     }
 
     /// <summary>
@@ -63,7 +63,7 @@ public class Test : MonoBehaviour
     /// </summary>
     public void ShowMessageBoxUITwoBtn()
     {
-        Singleton<UIManager>.Instance.GetPanel<MessageBoxUI>("MessageBoxUI").ShowMessageTwoBtn("测试测试测试测试测", "确定", "取消", () =>
+        Singleton<UIManager>.Instance.GetPanel<MessageBoxUI>(UConst.MessageBoxUI_PrefabName).ShowMessageTwoBtn("测试测试测试测试测", "确定", "取消", () =>
         {
             Debug.LogError("点击确定按钮");
         }, () =>
@@ -77,7 +77,7 @@ public class Test : MonoBehaviour
     /// </summary>
     public void ShowMessageBoxUIOneBtn()
     {
-        Singleton<UIManager>.Instance.GetPanel<MessageBoxUI>("MessageBoxUI").ShowMessageOneBtn("内容", () => { Debug.LogError("点击好的"); }, "好的");
+        Singleton<UIManager>.Instance.GetPanel<MessageBoxUI>(UConst.MessageBoxUI_PrefabName).ShowMessageOneBtn("内容", () => { Debug.LogError("点击好的"); }, "好的");
     }
 
     /// <summary>
@@ -85,7 +85,7 @@ public class Test : MonoBehaviour
     /// </summary>
     public void ShowAdsPanel()
     {
-        Singleton<UIManager>.Instance.GetPanel<AdsPanel>("AdsPanel").ShowAds();
+        Singleton<UIManager>.Instance.GetPanel<AdsPanel>(UConst.AdsPanel_PrefabName).ShowAds();
     }
 
     public void LoadAdmob()

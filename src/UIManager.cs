@@ -136,7 +136,7 @@ public class UIManager : Singleton<UIManager>
 
     public Sprite GetGameIcon(string _iconName)
     {
-        Sprite icon =  Resources.Load<Sprite>("UI/Art/ICON/" + _iconName);
+        Sprite icon =  Resources.Load<Sprite>(UConst.SelviLinGameIconPath + _iconName);
 
         if (null == icon)
         {
