@@ -41,7 +41,7 @@ public class FrameworkTests
     static Act UIAct(string type, params object[] args) => (Act)Activator.CreateInstance(typeof(Act).Assembly.GetType(type), args);
 
     [Fact]
-    public void Job15_Collision_EnterFromLeftAndExitThroughPhysics()
+    public void Collision_EnterFromLeftAndExitThroughPhysics()
     {
         Host.Build(() =>
         {
@@ -60,7 +60,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job15_Tap_FiresWithOwnTransformUpToMaxCountUntilReset()
+    public void Tap_FiresWithOwnTransformUpToMaxCountUntilReset()
     {
         TriggerOnMouseDown t = null;
         var got = new List<Transform>();
@@ -84,7 +84,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job15_TimerEnableDisable_FireAfterTheirDelay()
+    public void TimerEnableDisable_FireAfterTheirDelay()
     {
         GameObject d = null;
         Host.Build(() =>
@@ -103,7 +103,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job15_Light_RedYellowGreenThenFiresOnce()
+    public void Light_RedYellowGreenThenFiresOnce()
     {
         TriggerLight l = null;
         Host.Build(() =>
@@ -132,7 +132,7 @@ public class FrameworkTests
     [InlineData(EContitionType.OR, false, true, true)]
     [InlineData(EContitionType.NOT, false, false, true)]
     [InlineData(EContitionType.NOT, true, false, false)]
-    public void Job15_Conditions_ChainTriggers(EContitionType type, bool fireA, bool fireB, bool fires)
+    public void Conditions_ChainTriggers(EContitionType type, bool fireA, bool fireB, bool fires)
     {
         Host.Build(() =>
         {
@@ -148,7 +148,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job16_Serial_PlaysEachChildOnceInTurnAfterItsDelayAndFinishesOnce()
+    public void Serial_PlaysEachChildOnceInTurnAfterItsDelayAndFinishesOnce()
     {
         Probe a = new Probe(0.5f), b = new Probe(0.5f);
         var serial = new ActSerial();
@@ -165,7 +165,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job16_Parallel_FinishesWhenAllChildrenHaveEachTimeItPlays()
+    public void Parallel_FinishesWhenAllChildrenHaveEachTimeItPlays()
     {
         var par = new ActParallel();
         par.AddChildAct(new List<Act> { new Probe(0.2f), new Probe(0.6f) });
@@ -182,7 +182,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job16_StopCancelsEachPendingPlay_EmptySerialFinishesEachTime()
+    public void StopCancelsEachPendingPlay_EmptySerialFinishesEachTime()
     {
         var a = new Probe(0.5f);
         for (int i = 0; i < 2; i++) { a.BeginPlay(); a.Stop(); }
@@ -199,7 +199,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job16_UIActs_TweenColorPositionScaleThenFinish()
+    public void UIActs_TweenColorPositionScaleThenFinish()
     {
         Image img = null;
         Host.Build(() => img = Add<Image>("Panel"));
@@ -238,7 +238,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job17_TweenPosition_PlaysOnStartForwardBackAndLoops()
+    public void TweenPosition_PlaysOnStartForwardBackAndLoops()
     {
         Transform box = Mover(true, true).targetObject.transform;
         Host.RunFor(0.5f);
@@ -250,7 +250,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job17_KeyP_PlaysForwardThenBackAndStopsWithoutLoop()
+    public void KeyP_PlaysForwardThenBackAndStopsWithoutLoop()
     {
         Transform box = Mover(false, false).targetObject.transform;
         Host.RunFor(0.5f);
@@ -263,7 +263,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job18_UnitAnimation_FollowsMovementAndGameResult()
+    public void UnitAnimation_FollowsMovementAndGameResult()
     {
         UnitMovement unit = null; Animator ani = null; GameCtrl ctrl = null;
         Host.Build(() =>
@@ -297,7 +297,7 @@ public class FrameworkTests
     [InlineData(EUIAnimationState.Down, -3, 1, false, false)]
     [InlineData(EUIAnimationState.Move, -2, 0, true, false)]
     [InlineData(EUIAnimationState.Jump, -2, 0, false, true)]
-    public void Job18_UIAnimation_StateSetsPositionAndParameters(EUIAnimationState state, float y, float attack, bool moving, bool jumping)
+    public void UIAnimation_StateSetsPositionAndParameters(EUIAnimationState state, float y, float attack, bool moving, bool jumping)
     {
         UIAnimation fig = null;
         Host.Build(() =>
@@ -316,7 +316,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job19_Pools_ByNameRecycleUpToSizeGetAndRelease()
+    public void Pools_ByNameRecycleUpToSizeGetAndRelease()
     {
         var pm = PoolManager.Instance;
         pm.Init();
@@ -344,7 +344,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job20_QuickList_AddGrowRemoveClearReleaseToArray()
+    public void QuickList_AddGrowRemoveClearReleaseToArray()
     {
         var q = new QuickList<int>();
         for (int i = 0; i < 9; i++) q.Add(i);
@@ -363,7 +363,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job21_GameCamera_BordersFromOrthographicCamera()
+    public void GameCamera_BordersFromOrthographicCamera()
     {
         GameCamera gc = null;
         Host.Build(() => { gc = Add<GameCamera>("GameCamera"); gc.curCamera = Add<Camera>("Camera"); });
@@ -380,7 +380,7 @@ public class FrameworkTests
     [Theory]
     [InlineData(2000, 1000, 0.5f, 1500, 750)]
     [InlineData(1000, 1000, 1, 1334, 1334)]
-    public void Job21_BackgroundFitter_FitsSpriteToCanvas(float w, float h, float pivotY, float fitW, float fitH)
+    public void BackgroundFitter_FitsSpriteToCanvas(float w, float h, float pivotY, float fitW, float fitH)
     {
         Image img = null;
         Host.Build(() =>
@@ -398,7 +398,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job21_UICanvasScaler_WideLandscapeMatchesHeight()
+    public void UICanvasScaler_WideLandscapeMatchesHeight()
     {
         CanvasScaler cs = null;
         Host.Build(() => cs = Add<UICanvasScaler>("Canvas").GetComponent<CanvasScaler>());
@@ -407,7 +407,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job21_ImageShadow_FollowsImageAndGoesWithIt()
+    public void ImageShadow_FollowsImageAndGoesWithIt()
     {
         GameObject icon = null;
         Host.Build(() =>
@@ -429,7 +429,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void Job21_CuruePanel_BarsFromValuesAndKeyURefreshes()
+    public void CuruePanel_BarsFromValuesAndKeyURefreshes()
     {
         Transform grid = null;
         Host.Build(() =>
@@ -455,7 +455,7 @@ public class FrameworkTests
     [Theory]
     [InlineData(true)]
     [InlineData(false)]
-    public void Job32_ZLevelEditor_TestFlagShowsUnitAloneOrMenus(bool test)
+    public void ZLevelEditor_TestFlagShowsUnitAloneOrMenus(bool test)
     {
         ZLevelEditor ed = null;
         Host.Build(() =>

@@ -7,7 +7,7 @@ using static StartRunner;
 public class GameFlowTests
 {
     [Fact]
-    public void Job01_Job31_LogoThenMain_StartsSdksLanguageAndMenuWithRecommendedGame()
+    public void LogoThenMain_StartsSdksLanguageAndMenuWithRecommendedGame()
     {
         string o = Run("wait 1.9;screen;wait 0.2;screen");
         Assert.StartsWith("Scene Logo", o);
@@ -23,7 +23,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job02_LevelSelect_OpensFirstLevelLocksTheRest_MenuAndMoreGames()
+    public void LevelSelect_OpensFirstLevelLocksTheRest_MenuAndMoreGames()
     {
         string o = Run(Menu + "click StartButton;screen;click LevelItem(Clone):2;screen;click LevelMenuButton;screen;click StartButton;click MoreButton;screen");
         string[] s = Outs(o, "screen");
@@ -39,7 +39,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job03_PlayLevel_TimeRunsDownPausedByShop_UnitJumpsOverTargetAndWalksBack()
+    public void PlayLevel_TimeRunsDownPausedByShop_UnitJumpsOverTargetAndWalksBack()
     {
         string o = Run(Level1 + "click TipButton;wait 3;screen;click ShopClose;press RightButton;wait 1;press JumpButton;wait 2;screen;release RightButton;press LeftButton;wait 3");
         string[] s = Outs(o, "screen");
@@ -53,7 +53,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job04_Win_RecordsTimeShowsStarsOpensNextLevelKeptAfterRestart()
+    public void Win_RecordsTimeShowsStarsOpensNextLevelKeptAfterRestart()
     {
         string dir = NewDir();
         string o = Run(Level1 + Win + "screen;click NextButton;screen;" + Win + "click ResultMenuButton;screen", dir);
@@ -74,7 +74,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job05_Lose_TimeRunsOutUnitDiesResultShowsLossAndReplays()
+    public void Lose_TimeRunsOutUnitDiesResultShowsLossAndReplays()
     {
         string o = Run(Level1 + "wait 10.5;tap DiedParticle(Clone);wait 1;screen;wait 2;tap DiedParticle(Clone);click ResultReplayButton;screen");
         string[] s = Outs(o, "screen"), tap = Outs(o, "tap DiedParticle(Clone)");
@@ -90,7 +90,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job06_ReplayAndMenuFromPlay_InterstitialAfterLevel2ThenThreeResultsPass()
+    public void ReplayAndMenuFromPlay_InterstitialAfterLevel2ThenThreeResultsPass()
     {
         string o = Run(Level1 + "wait 3;click ReplayButton;screen;click PlayMenuButton;screen;click StartButton;click LevelItem(Clone):1;"
             + Win + "click NextButton;" + Win + "click NextButton;" + string.Join("click ResultReplayButton;", Enumerable.Repeat(Win, 5)));
@@ -104,7 +104,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job07_SoundOffFromPlayPanel_KeptAfterRestart_UnitSoundsFollowWithinInterval()
+    public void SoundOffFromPlayPanel_KeptAfterRestart_UnitSoundsFollowWithinInterval()
     {
         string dir = NewDir();
         string o = Run(Level1 + "click AudioButton;screen;tap UnitAudio;wait 2.5;tap UnitAudio", dir);
@@ -120,7 +120,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job08_Tips_TakesOneTipOncePerLevel_CountFollows_ShopWhenNoneLeft()
+    public void Tips_TakesOneTipOncePerLevel_CountFollows_ShopWhenNoneLeft()
     {
         string o = Run(Level1 + "click TipButton;screen;click BuyButton;click TipButton;screen;click TipClose;click TipButton;screen;click TipClose;click ReplayButton;click TipButton;screen");
         string[] s = Outs(o, "screen");
@@ -135,7 +135,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job09_Shop_UnityAdsRewardVideoAddsTipAndClosesShop()
+    public void Shop_UnityAdsRewardVideoAddsTipAndClosesShop()
     {
         string o = Run(Level1 + "click TipButton;screen;click BuyButton;screen");
         string[] s = Outs(o, "screen");
@@ -146,7 +146,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job10_Info_DeletesSaveAfterConfirmation_QQButtonOpensGroup()
+    public void Info_DeletesSaveAfterConfirmation_QQButtonOpensGroup()
     {
         string o = Run(Level1 + Win + "click ResultMenuButton;click InfoButton;screen;click QQButton;click ResetButton;screen;click CancelButton;click InfoClose;click StartButton;screen;"
             + "click LevelMenuButton;click InfoButton;click ResetButton;click OKButton;click InfoClose;click StartButton;screen");
@@ -163,7 +163,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job11_JoinUsPanel_QQButtonOpensGroupPage()
+    public void JoinUsPanel_QQButtonOpensGroupPage()
     {
         string o = Run(Menu + "click JoinUsButton;screen;click JoinQQButton;click JoinUsClose;screen");
         string[] s = Outs(o, "screen");
@@ -173,7 +173,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job12_CrossPromotion_AdsPanelPagesAndFreePlay_RecommendedGameOpensStorePage()
+    public void CrossPromotion_AdsPanelPagesAndFreePlay_RecommendedGameOpensStorePage()
     {
         string o = Run(Menu + "key A;screen;click AdsNext;screen;click AdsPrevious;screen;click FreePlayButton;screen;click SelviLinGameItem(Clone)");
         string[] s = Outs(o, "screen");
@@ -187,7 +187,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job13_TestKeys_OneAndTwoButtonDialogsWithCallbacks_ToastHides()
+    public void TestKeys_OneAndTwoButtonDialogsWithCallbacks_ToastHides()
     {
         string o = Run(Menu + "key O;screen;click OKButton;key O;key T;screen;click CancelButton;screen;key B;screen;wait 1.1;screen");
         string[] s = Outs(o, "screen");
@@ -204,7 +204,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job14_ChineseSystemLanguage_GivesChineseTableAndNames()
+    public void ChineseSystemLanguage_GivesChineseTableAndNames()
     {
         string o = Run(Menu + "screen;click StartButton;click LevelItem(Clone):1;click TipButton;click BuyButton;click TipButton;screen", lang: "zh_CN.UTF-8");
         string[] s = Outs(o, "screen");
@@ -214,7 +214,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job22_HykbGate_JudgePanelStaysBlocksGame_OkOpensStoreAppAndQuits()
+    public void HykbGate_JudgePanelStaysBlocksGame_OkOpensStoreAppAndQuits()
     {
         string o = Run("wait 5;screen;send HYKBManager HideUIRoot;click StartButton;click KBJudgeOK;screen", channel: "HYKB");
         Assert.StartsWith("Scene Launch", o);
@@ -232,7 +232,7 @@ public class GameFlowTests
     }
 
     [Fact]
-    public void Job30_KeyS_WritesNumberedScreenshotsInWorkingDir()
+    public void KeyS_WritesNumberedScreenshotsInWorkingDir()
     {
         string dir = NewDir();
         Run(Menu + "key S;key S", dir);

@@ -1,4 +1,4 @@
-// In-process tests of the SDK wrappers, the store gate and helpers (jobs 9, 11, 12, 14, 23-29, 31).
+// In-process tests of the SDK wrappers, the store gate and helpers.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -72,7 +72,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job09_GadRewardVideo_RunsRewardCallback()
+    public void GadRewardVideo_RunsRewardCallback()
     {
         var got = Shop();
         Assert.Contains("com.gdt.ads.GDTAds.LoadRewardVideoAd()", Calls);
@@ -84,7 +84,7 @@ public class ServiceTests : IDisposable
     [InlineData(ShowResult.Finished, 1, "")]
     [InlineData(ShowResult.Skipped, 0, "广告播放失败")]
     [InlineData(ShowResult.Failed, 0, "广告播放失败")]
-    public void Job09_GadVideoError_FallsBackToUnityAds_RewardOrToast(ShowResult r, int rewards, string tip)
+    public void GadVideoError_FallsBackToUnityAds_RewardOrToast(ShowResult r, int rewards, string tip)
     {
         var got = Shop();
         Advertisement.result = r;
@@ -94,7 +94,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job11_JoinQQButton_OpensQQGroupPage()
+    public void JoinQQButton_OpensQQGroupPage()
     {
         var j = Make<JoinQQ>(x => x.btn = new GameObject("QQ").AddComponent<Button>());
         Host.Step();
@@ -104,7 +104,7 @@ public class ServiceTests : IDisposable
     [Theory]
     [InlineData(EChannelType.HYKB, "Android com.x.App.OpenOnHYKB(119818)")]
     [InlineData(EChannelType.GooglePlay, "OpenURL " + Wonderful)]
-    public void Job11_RateUsPanel_OpensStoreAppOrStorePage(EChannelType ch, string expected)
+    public void RateUsPanel_OpensStoreAppOrStorePage(EChannelType ch, string expected)
     {
         MainOn(ch);
         var p = Make<RateUsPanel>(x => x.rateButton = new GameObject("Rate").AddComponent<Button>());
@@ -121,7 +121,7 @@ public class ServiceTests : IDisposable
     [InlineData(EChannelType.HYKB, false, "k")]
     [InlineData(EChannelType.None, false, "t")]
     [InlineData(EChannelType.None, true, "k")]
-    public void Job12_OpenGameOnMarket_ByChannel(EChannelType ch, bool kb, string url)
+    public void OpenGameOnMarket_ByChannel(EChannelType ch, bool kb, string url)
     {
         var m = Make<Main>(x => x.channelType = ch);
         var d = new SelviLinGameData { androidUrl = "g", android_TAP_URL = "t", android_COOL_URL = "c", android_3839_URL = "k" };
@@ -132,7 +132,7 @@ public class ServiceTests : IDisposable
     [InlineData(EChannelType.None, "en_US.UTF-8", 9, "Wonderful")]
     [InlineData(EChannelType.GooglePlay, "zh_CN.UTF-8", 12, "妙啊")]
     [InlineData(EChannelType.TapTap, "zh_TW.UTF-8", 9, "妙啊")]
-    public void Job12_MainGameList_GooglePlayAddsThree_NamesByLanguage(EChannelType ch, string lang, int count, string first)
+    public void MainGameList_GooglePlayAddsThree_NamesByLanguage(EChannelType ch, string lang, int count, string first)
     {
         Lang(lang, () =>
         {
@@ -146,7 +146,7 @@ public class ServiceTests : IDisposable
     [InlineData(">", "https://itunes.apple.com/app/id42")]
     [InlineData(">>", "u1")]
     [InlineData("><", "u2")]
-    public void Job12_AdsPanel_WrapsAndFreePlayByTipType(string moves, string url)
+    public void AdsPanel_WrapsAndFreePlayByTipType(string moves, string url)
     {
         Ui();
         UIManager.Instance.adsDataArray = new[]
@@ -168,7 +168,7 @@ public class ServiceTests : IDisposable
     [InlineData(EChannelType.GooglePlay, true, "OpenURL " + Wonderful)]
     [InlineData(EChannelType.TapTap, false, "OpenURL https://www.taptap.com/app/182556")]
     [InlineData(EChannelType.TapTap, true, "Android com.x.App.OpenOnHYKB(119818)")]
-    public void Job12_GameItemButton_StorePageByChannelOrStoreApp(EChannelType ch, bool kb, string expected)
+    public void GameItemButton_StorePageByChannelOrStoreApp(EChannelType ch, bool kb, string expected)
     {
         Ui();
         var m = MainOn(ch);
@@ -183,14 +183,14 @@ public class ServiceTests : IDisposable
     [InlineData("en_US.UTF-8", "Hold right to reach the goal.")]
     [InlineData("zh_CN.UTF-8", "按住向右按钮走到终点。")]
     [InlineData("zh_TW.UTF-8", "按住向右按鈕走到終點。")]
-    public void Job14_Localization_TableBySystemLanguage(string lang, string level1)
+    public void Localization_TableBySystemLanguage(string lang, string level1)
     {
         var files = new[] { "English", "Chinese-S", "Chinese-T" }.Select(n => Resources.Load<TextAsset>("Languages/" + n)).ToArray();
         Lang(lang, () => Assert.Equal(level1, Make<Localization>(l => l.languages = files).GetString("level1")));
     }
 
     [Fact]
-    public void Job14_Localization_MissingNewlineFormatAndUnknownLanguage()
+    public void Localization_MissingNewlineFormatAndUnknownLanguage()
     {
         var table = new TextAsset("a = x\\ny\r\nnoline\r\nf = {0}+{1}\r\n") { name = "English" };
         Lang("C", () =>
@@ -220,7 +220,7 @@ public class ServiceTests : IDisposable
     [InlineData("1.0.1", "1", "T", "YOUR_UPDATE_SIGN_KEY", null, false)]
     [InlineData("1.0.5", "1", "T", "WRONG_KEY", null, false)]
     [InlineData("1.0.5", "1", "T", null, null, false)]
-    public void Job23_VersionCheck_UpdatePanelOrGateHidden(string version, string force, string tip, string key, string shownTip, bool cancel)
+    public void VersionCheck_UpdatePanelOrGateHidden(string version, string force, string tip, string key, string shownTip, bool cancel)
     {
         var m = Gate();
         var s = new HykbServer(0, key ?? "", version, force, tip, new string[0]);
@@ -243,7 +243,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job23_NoNetwork_HidesGateAtOnce()
+    public void NoNetwork_HidesGateAtOnce()
     {
         var m = Gate();
         Application.internetReachability = NetworkReachability.NotReachable;
@@ -253,7 +253,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job23_ReplyNotJson_HidesGate()
+    public void ReplyNotJson_HidesGate()
     {
         var m = Gate();
         var free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
@@ -271,7 +271,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job24_GiftCode_SuccessCallbackOnceAndTipPerAnswer()
+    public void GiftCode_SuccessCallbackOnceAndTipPerAnswer()
     {
         var m = Gate();
         var s = new HykbServer(0, "k", "1", "-1", "", new[] { "K1" });
@@ -296,7 +296,7 @@ public class ServiceTests : IDisposable
     [InlineData(EGameType.SuperHero, "117848", "https://m.3839.com/a/117848.htm", "https://bbs.3839.com/forum-12635.htm")]
     [InlineData(EGameType.Brain, "112879", "", "")]
     [InlineData(EGameType.ToiletSuccess, "", "", "")]
-    public void Job25_StoreHelpers_IdPageForumByGame_OpenOnHYKBApp(EGameType g, string id, string page, string forum)
+    public void StoreHelpers_IdPageForumByGame_OpenOnHYKBApp(EGameType g, string id, string page, string forum)
     {
         Make<Main>(x => x.identifier = Id);
         var m = HYKBManager.Instance;
@@ -308,7 +308,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job26_HYKBFcm_DayListsAndSdkSetUp()
+    public void HYKBFcm_DayListsAndSdkSetUp()
     {
         var f = Make<HYKBFcm>();
         Host.Step();
@@ -328,7 +328,7 @@ public class ServiceTests : IDisposable
     [InlineData(1001, "Toast: 青少年模式已关闭")]
     [InlineData(1002, "Toast: 青少年模式已开启")]
     [InlineData(1003, "Toast: 游戏未设置找回密码联系方式")]
-    public void Job26_FcmListener_1000QuitsOthersToast(int code, string toast)
+    public void FcmListener_1000QuitsOthersToast(int code, string toast)
     {
         var p = (AndroidJavaProxy)Activator.CreateInstance(typeof(HYKBFcm).GetNestedType("HykbFcmListenerProxy", BindingFlags.NonPublic));
         string o = Out(() => p.Invoke("onFcm", new object[] { code, "m" }));
@@ -339,7 +339,7 @@ public class ServiceTests : IDisposable
     [Theory]
     [InlineData(false, "YOUR_ADMOB_ANDROID_INTERSTITIAL_ID")]
     [InlineData(true, "ca-app-pub-3940256099942544/1033173712")]
-    public void Job27_Admob_InterstitialLoadsWhenNotReadyShowsWhenReady(bool test, string id)
+    public void Admob_InterstitialLoadsWhenNotReadyShowsWhenReady(bool test, string id)
     {
         Sdk(s => { s.Admob = true; s.AdmobTest = test; });
         var ad = admob.Admob.Instance();
@@ -352,7 +352,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job27_Admob_RewardVideo_FailsToPresentUntilLoadedThenRewards()
+    public void Admob_RewardVideo_FailsToPresentUntilLoadedThenRewards()
     {
         Sdk(s => s.Admob = true);
         var ad = admob.Admob.Instance();
@@ -364,7 +364,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job27_UnityAds_ReadyAfterInit_ShowReportsResult()
+    public void UnityAds_ReadyAfterInit_ShowReportsResult()
     {
         Assert.Contains("[UnityAds] Initialize YOUR_UNITY_ADS_ANDROID_GAME_ID", Out(() => Sdk(s => s.UnityAds = true)));
         Assert.True(UnityAdsSDK.Instance.AdsIsReady());
@@ -374,7 +374,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job27_Gad_CallsGoThroughTheBridge()
+    public void Gad_CallsGoThroughTheBridge()
     {
         Sdk(s => s.Gad = true);
         GadSDK.Instance.LoadRewardVideoAD();
@@ -386,7 +386,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job27_GadGDT2Unity_ParsesTypeAndState()
+    public void GadGDT2Unity_ParsesTypeAndState()
     {
         Sdk(s => s.Gad = true);
         var gad = GadSDK.Instance;
@@ -402,7 +402,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job27_YMSDK_PreloadsAfterInit_RewardSceneOnlyReachesCallback()
+    public void YMSDK_PreloadsAfterInit_RewardSceneOnlyReachesCallback()
     {
         string o = Out(() => { Make<YMSDK>(); Host.Step(); });
         Assert.Matches("Initialize YOUR_YM_APP_ID[\\s\\S]*SetBannerConfig YOUR_YM_BANNER_ID[\\s\\S]*PreloadAd", o);
@@ -418,7 +418,7 @@ public class ServiceTests : IDisposable
     [InlineData(RuntimePlatform.WindowsEditor, 1)]
     [InlineData(RuntimePlatform.OSXEditor, 1)]
     [InlineData(RuntimePlatform.Android, 8)]
-    public void Job28_Umeng_ReportsOnlyOnPlayer_EventsAlways(RuntimePlatform platform, int lines)
+    public void Umeng_ReportsOnlyOnPlayer_EventsAlways(RuntimePlatform platform, int lines)
     {
         Application.platform = platform;
         string o = Out(() =>
@@ -432,7 +432,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job28_LifeCycle_ForwardsPauseResumeQuit()
+    public void LifeCycle_ForwardsPauseResumeQuit()
     {
         var c = Make<UmengAndroidLifeCycleCallBack>();
         string o = Out(() => { c.SendMessage("OnApplicationPause", true); c.SendMessage("OnApplicationPause", false); Application.Quit(); });
@@ -440,7 +440,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job29_Share_ScreenshotSendIntentAndAppShare()
+    public void Share_ScreenshotSendIntentAndAppShare()
     {
         var s = Make<NativeShare>();
         Assert.True(File.Exists("新年祝福.png"));
@@ -454,7 +454,7 @@ public class ServiceTests : IDisposable
     }
 
     [Fact]
-    public void Job31_LogoThenSplashVideo_LoadNextScenes()
+    public void LogoThenSplashVideo_LoadNextScenes()
     {
         Host.RegisterScene("A", () => { var l = new GameObject("Logo").AddComponent<LogoPanel>(); l.logoDurTime = 1; l.NextScene = "B"; });
         Host.RegisterScene("B", () => { var v = new GameObject("Splash").AddComponent<SplashVideo>(); v.videoUrl = "v.mp4"; v.mainScene = "C"; });
