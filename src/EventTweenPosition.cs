@@ -136,7 +136,6 @@ public class EventTweenPosition : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Input.GetKeyDown(KeyCode.R);
         // Pressing P replays the forward leg from any point, the same as calling Play.
         if (Input.GetKeyDown(KeyCode.P))
         {
